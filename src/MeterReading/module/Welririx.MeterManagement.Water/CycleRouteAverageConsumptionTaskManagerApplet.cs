@@ -42,7 +42,7 @@ namespace Welririx.MeterManagement.Water
 		private const string m_SVREQUIREDATEFIELDS = "RequireDateFields";
 
 		// form control IDs
-		private const string m_CycleEditBox = "ebCycle";
+		private const string m_CycleEditBox = "ebBillingCycle";
 		private const string m_AccountClassEditBox = "ebAccountClass";
 		private const string m_FromDateEditBox = "ebFromDate";		
 		private const string m_ToDateEditBox = "ebToDate";		
