@@ -79,19 +79,27 @@ namespace Welririx.UI.Web
 
 		#region State values
 
+		/// <summary>
+		/// The session key of a state value of this applet.
+		/// </summary>
+		private string StateKey(string p_sName)
+		{
+			return UniqueID + ":" + p_sName;
+		}
+
 		protected object GetStateValue(string p_sName)
 		{
-			return Context.Session[UniqueID + ":" + p_sName];
+			return Context.Session[StateKey(p_sName)];
 		}
 
 		protected void SaveStateValue(string p_sName, object p_Value)
 		{
-			Context.Session[UniqueID + ":" + p_sName] = p_Value;
+			Context.Session[StateKey(p_sName)] = p_Value;
 		}
 
 		protected void ClearStateValue(string p_sName)
 		{
-			Context.Session.Remove(UniqueID + ":" + p_sName);
+			Context.Session.Remove(StateKey(p_sName));
 		}
 
 		#endregion

@@ -61,6 +61,14 @@ namespace Welririx.MeterManagement.Water.Tests
 			return Form()["applet$view$" + p_sId];
 		}
 
+		/// <summary>
+		/// The cycle, account class, from and to boxes, joined by "|".
+		/// </summary>
+		private string Condition()
+		{
+			return string.Join("|", Box("ebBillingCycle"), Box("ebAccountClass"), Box("ebFromDate"), Box("ebToDate"));
+		}
+
 		private bool IsRequired(string p_sId)
 		{
 			return Regex.IsMatch(m_sPage, "<input [^>]*name=\"applet\\$view\\$" + p_sId + "\"[^>]* required=");
@@ -96,7 +104,7 @@ namespace Welririx.MeterManagement.Water.Tests
 		private static void OpeningShowsSavedCondition()
 		{
 			SiteTests pBrowser = Open();
-			Equal("MR01|RES|2026-01-01|2026-01-31", string.Join("|", pBrowser.Box("ebBillingCycle"), pBrowser.Box("ebAccountClass"), pBrowser.Box("ebFromDate"), pBrowser.Box("ebToDate")));
+			Equal("MR01|RES|2026-01-01|2026-01-31", pBrowser.Condition());
 			Equal(true, pBrowser.IsRequired("ebFromDate") && pBrowser.IsRequired("ebToDate"));
 		}
 
@@ -114,7 +122,7 @@ namespace Welririx.MeterManagement.Water.Tests
 			Equal("0 ", pBrowser.Ok("ebBillingCycle", "MR02", "ebAccountClass", "COM", "ebFromDate", "2026-02-01"));
 			Equal(true, pBrowser.m_sPage.Contains("&lt;MeterReadingCycle&gt;MR02&lt;") && pBrowser.m_sPage.Contains("&lt;periodFrom&gt;2026-02-01T00:00:00&lt;"));
 			pBrowser = Open();
-			Equal("MR02|COM|2026-02-01|2026-01-31", string.Join("|", pBrowser.Box("ebBillingCycle"), pBrowser.Box("ebAccountClass"), pBrowser.Box("ebFromDate"), pBrowser.Box("ebToDate")));
+			Equal("MR02|COM|2026-02-01|2026-01-31", pBrowser.Condition());
 		}
 
 		private static void EmptyBoxKeepsSavedValue()
