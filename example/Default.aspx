@@ -26,8 +26,9 @@
 		lblResult.Text = HttpUtility.HtmlEncode(result.Code + " " + result.Message);
 		if (result.IsSuccess)
 		{
-			File.WriteAllText(ConditionFile, applet.TaskConfig);
-			lblCondition.Text = HttpUtility.HtmlEncode(applet.TaskConfig);
+			string config = applet.TaskConfig;
+			File.WriteAllText(ConditionFile, config);
+			lblCondition.Text = HttpUtility.HtmlEncode(config);
 		}
 	}
 </script>
