@@ -301,7 +301,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					result += new Result(this, 0, ResultSeverity.Error, "Reading Cycle is NULL in ValidateCycle.");
+					result += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "Reading Cycle is NULL in ValidateCycle.");
 				}
 			}
 			
@@ -384,7 +384,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					result += new Result(this, 0, ResultSeverity.Error, "AccountClass is NULL in ValidateAccountClass.");
+					result += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "AccountClass is NULL in ValidateAccountClass.");
 				}
 			}
 			
